@@ -1,0 +1,9 @@
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    /// <summary>
+    /// An invitation received from another player.
+    /// </summary>
+    public class Invitation
+    {
+    }
+}

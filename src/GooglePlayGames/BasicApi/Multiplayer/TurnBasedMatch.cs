@@ -1,0 +1,9 @@
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    /// <summary>
+    /// A turn based match.
+    /// </summary>
+    public class TurnBasedMatch
+    {
+    }
+}

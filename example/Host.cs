@@ -74,8 +74,8 @@ public static class Host {
     }
 
     static void Meet(string how, GameObject[] who, GameObject what) {
-        Collider2D other = what.GetComponent<Collider2D>();
-        if (other == null || !other.enabled) throw new ArgumentException(what.name + " has no collider on");
+        Collider2D other = what.transform.GetComponentsInChildren<Collider2D>().FirstOrDefault(c => c.enabled);
+        if (other == null) throw new ArgumentException(what.name + " has no collider on");
         foreach (GameObject go in who) {
             if (how == "enter") Engine.Send(go, "OnTriggerEnter2D", other);
             if (how == "stay") Engine.Send(go, "OnTriggerStay2D", other);

@@ -17,6 +17,7 @@ namespace UnityEngine {
             if (o is GameObject go) {
                 foreach (Transform t in go.transform.GetComponentsInChildren<Transform>()) {
                     t.gameObject.destroyed = true;
+                    t.gameObject.components.ForEach(c => c.destroyed = true);
                     Engine.scene.Remove(t.gameObject);
                 }
             } else if (o is Component c) {
@@ -149,7 +150,8 @@ namespace UnityEngine {
         public static IEnumerable<GameObject> Objects => scene.Where(go => go.activeInHierarchy);
 
         /// <summary>
-        /// A fresh start of the program: every object of the last scene is gone and time restarts.
+        /// A fresh start of the program: every object of the last scene is gone, time restarts and
+        /// PlayerPrefs are read again from their file.
         /// </summary>
         public static void Reset() {
             foreach (GameObject go in scene.ToArray()) Object.Destroy(go);
@@ -160,6 +162,7 @@ namespace UnityEngine {
             Physics2D.ignored.Clear();
             GUI.drawn.Clear();
             quitRequested = false;
+            PlayerPrefs.file = PlayerPrefs.file;
         }
 
         /// <summary>

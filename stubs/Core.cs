@@ -136,8 +136,11 @@ namespace UnityEngine {
 
         public static string file {
             get => path;
-            set { path = value; values = null; }
+            set { path = value; Reload(); }
         }
+
+        /// <summary>The next read takes the values from the file again.</summary>
+        internal static void Reload() { values = null; }
 
         static Dictionary<string, int> Values => values ??= File.Exists(path)
             ? File.ReadAllLines(path).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))

@@ -162,7 +162,7 @@ namespace UnityEngine {
             Physics2D.ignored.Clear();
             GUI.drawn.Clear();
             quitRequested = false;
-            PlayerPrefs.file = PlayerPrefs.file;
+            PlayerPrefs.Reload();
         }
 
         /// <summary>

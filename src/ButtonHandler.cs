@@ -95,11 +95,10 @@ public class ButtonHandler : MonoBehaviour {
 						int record = PlayerPrefs.GetInt("Record",0);
 
 						// A stored record is posted on sign-in so play from before signing in
-						// reaches the leaderboard; it is sent times 100, so a record of 3 posts
-						// 300.
+						// reaches the leaderboard; it is sent as it is, as the end of a game sends it.
 						if(record > 0){
 							//record > 0, report score if any
-							Social.ReportScore(Mathf.RoundToInt(record*100), GameController.leaderBoardID,(bool success2) => {});
+							Social.ReportScore(record, GameController.leaderBoardID,(bool success2) => {});
 						}
 
 						//show leaderboards

@@ -296,6 +296,23 @@ public class GameTests : IDisposable {
         Assert.Equal("Authenticating failed", Text("AuthenticatingText"));
         Assert.Equal("Authenticating failed", Text("New Text"));
         Assert.False(Game.isAuthenticating);
+
+        // Signed in, the stored record is posted as it is, as the end of a clean-sheet game posts it.
+        PlayerPrefs.SetInt("Record", 3);
+        SignedIn platform = new SignedIn();
+        Social.Active = platform;
+        Do("click ButtonLeaderboard");
+        Assert.Equal(3, platform.reported);
+        Assert.Equal("", Text("AuthenticatingText"));
+    }
+
+    class SignedIn : UnityEngine.SocialPlatforms.ISocialPlatform, UnityEngine.SocialPlatforms.ILocalUser {
+        public long reported;
+        public UnityEngine.SocialPlatforms.ILocalUser localUser => this;
+        public bool authenticated => false;
+        public void Authenticate(Action<bool> callback) => callback(true);
+        public void ReportScore(long score, string board, Action<bool> callback) => reported = score;
+        public void ShowLeaderboardUI() { }
     }
 
     [Fact]

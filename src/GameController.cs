@@ -93,16 +93,16 @@ public class GameController : MonoBehaviour {
     /// stored value other than 1 leaves the field at its false default.
     /// </summary>
     private void LoadSettings() {
-        int foo = PlayerPrefs.GetInt("settingGoalSizes", 1);
-        if (foo == 1) {
+        int storedValue = PlayerPrefs.GetInt("settingGoalSizes", 1);
+        if (storedValue == 1) {
             settingGoalSizes = true;
         }
-        foo = PlayerPrefs.GetInt("settingDifferentBalls", 1);
-        if (foo == 1) {
+        storedValue = PlayerPrefs.GetInt("settingDifferentBalls", 1);
+        if (storedValue == 1) {
             settingDifferentBalls = true;
         }
-        foo = PlayerPrefs.GetInt("settingSpecialModes", 1);
-        if (foo == 1) {
+        storedValue = PlayerPrefs.GetInt("settingSpecialModes", 1);
+        if (storedValue == 1) {
             settingSpecialModes = true;
         }
     }
@@ -287,20 +287,20 @@ public class GameController : MonoBehaviour {
 
         // Out of 80, each of acrobatic, slippery and no heads gets 16 values (a 1 in 5 chance),
         // and the other 32 give no special mode, so at most one special is ever active.
-        int foo = Random.Range(0, 80);
+        int chance = Random.Range(0, 80);
         if (firstStart || !settingSpecialModes) {
-            foo = 50;
+            chance = 50;
         }
-        if (foo < 16) {
+        if (chance < 16) {
             acrobatic = true;
         }
-        if (foo >= 16 && foo < 32) {
+        if (chance >= 16 && chance < 32) {
             slippery = true;
         }
-        if (foo >= 32 && foo < 48) {
+        if (chance >= 32 && chance < 48) {
             noHeads = false;
         }
-        if (foo < 48) {
+        if (chance < 48) {
             if (s != string.Empty) {
                 s += "+";
             }

@@ -279,7 +279,7 @@ public class GameController : MonoBehaviour {
     private void SetSpecials(ref string s) {
         bool acrobatic = false;
         bool slippery = false;
-        bool noHeads = true;
+        bool showHeads = true;
 
         if (cleanSheetMode) {
             settingSpecialModes = true;
@@ -298,7 +298,7 @@ public class GameController : MonoBehaviour {
             slippery = true;
         }
         if (chance >= 32 && chance < 48) {
-            noHeads = false;
+            showHeads = false;
         }
         if (chance < 48) {
             if (s != string.Empty) {
@@ -306,7 +306,7 @@ public class GameController : MonoBehaviour {
             }
             if (acrobatic) s += "Acrobatic";
             if (slippery) s += "Slippery";
-            if (!noHeads) s += "No Heads";
+            if (!showHeads) s += "No Heads";
         }
 
         for (int p = 0; p < 2; p++) {
@@ -321,10 +321,10 @@ public class GameController : MonoBehaviour {
             for (int i = 0; i < 2; i++) {
                 // When heads are off, their collider is disabled together with the sprites, so the
                 // ball passes through where the head was.
-                playerTransforms[p, i].FindChild("Head").GetComponent<CircleCollider2D>().enabled = noHeads;
-                playerTransforms[p, i].FindChild("Head").FindChild("Head").GetComponent<SpriteRenderer>().enabled = noHeads;
-                playerTransforms[p, i].FindChild("Head").FindChild("Hair").GetComponent<SpriteRenderer>().enabled = noHeads;
-                playerTransforms[p, i].FindChild("Torso").FindChild("Neck").GetComponent<SpriteRenderer>().enabled = noHeads;
+                playerTransforms[p, i].FindChild("Head").GetComponent<CircleCollider2D>().enabled = showHeads;
+                playerTransforms[p, i].FindChild("Head").FindChild("Head").GetComponent<SpriteRenderer>().enabled = showHeads;
+                playerTransforms[p, i].FindChild("Head").FindChild("Hair").GetComponent<SpriteRenderer>().enabled = showHeads;
+                playerTransforms[p, i].FindChild("Torso").FindChild("Neck").GetComponent<SpriteRenderer>().enabled = showHeads;
             }
         }
 

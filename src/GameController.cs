@@ -349,7 +349,7 @@ public class GameController : MonoBehaviour {
             settingGoalSizes = true;
         }
 
-        float xSize = 1f;
+        float ySize = 1f;
         float yPosition = 1f;
         // Out of 80: 0 to 9 give small, 10 to 19 huge, 20 to 29 moving goals, and 30 or more the
         // normal goal, so a forced 50 means normal.
@@ -359,7 +359,7 @@ public class GameController : MonoBehaviour {
         }
         if (chance < 10) {
             s = "Small goals";
-            xSize = 0.7f;
+            ySize = 0.7f;
             yPosition = -1.7f;
             // Each branch sets isMoving on both nets, so moving goals from the last round never
             // carry over.
@@ -369,7 +369,7 @@ public class GameController : MonoBehaviour {
         }
         if (chance >= 10 && chance < 20) {
             s = "Huge goals";
-            xSize = 1.5f;
+            ySize = 1.5f;
             yPosition = -0.5f;
             for (int i = 0; i < 2; i++) {
                 nets[i].GetComponent<Net>().isMoving = false;
@@ -377,7 +377,7 @@ public class GameController : MonoBehaviour {
         }
         if (chance >= 20 && chance < 30) {
             s = "Moving goals";
-            xSize = 1f;
+            ySize = 1f;
             yPosition = -1.261222f;
             for (int i = 0; i < 2; i++) {
                 nets[i].GetComponent<Net>().isMoving = true;
@@ -387,7 +387,7 @@ public class GameController : MonoBehaviour {
             // Normal goals clear the mode text, so later options start the string without a
             // leading "+".
             s = string.Empty;
-            xSize = 1f;
+            ySize = 1f;
             yPosition = -1.261222f;
             for (int i = 0; i < 2; i++) {
                 nets[i].GetComponent<Net>().isMoving = false;
@@ -398,9 +398,9 @@ public class GameController : MonoBehaviour {
         // position is kept as it is.
         for (int i = 0; i < 2; i++) {
             if (i == 0) {
-                nets[i].transform.localScale = new Vector3(-1f, xSize, 1f);
+                nets[i].transform.localScale = new Vector3(-1f, ySize, 1f);
             } else {
-                nets[i].transform.localScale = new Vector3(1f, xSize, 1f);
+                nets[i].transform.localScale = new Vector3(1f, ySize, 1f);
             }
             nets[i].transform.position = new Vector3(nets[i].transform.position.x, yPosition, 0f);
         }

@@ -473,16 +473,16 @@ public class GameController : MonoBehaviour {
 
                 // Player 0 starts at x=-1 and player 1 at x=-3 for team 0; team 1 mirrors them to
                 // +1 and +3, all at y=-2.5.
-                float randomX;
+                float startX;
                 if (i == 0) {
-                    randomX = -1f;
+                    startX = -1f;
                 } else {
-                    randomX = -3f;
+                    startX = -3f;
                 }
                 if (p == 1) {
-                    randomX = -randomX;
+                    startX = -startX;
                 }
-                playerTransforms[i, p].position = new Vector2(randomX, -2.5f);
+                playerTransforms[i, p].position = new Vector2(startX, -2.5f);
             }
         }
     }

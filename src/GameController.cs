@@ -556,24 +556,24 @@ public class GameController : MonoBehaviour {
     }
 
     private void SetSkinColor(Transform t) {
-        // Both values are 1 or 2. feetNumber selects the skin sprite set for arms, head, neck and
+        // Both values are 1 or 2. skinNumber selects the skin sprite set for arms, head, neck and
         // knees.
-        int feetNumber = Random.Range(0, 2) + 1;
         int skinNumber = Random.Range(0, 2) + 1;
-        t.FindChild("ArmBack").FindChild("ArmBack").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Arm" + feetNumber + "Back")];
-        t.FindChild("ArmFront").FindChild("ArmFront").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Arm" + feetNumber + "Front")];
-        t.FindChild("Head").FindChild("Head").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Head" + feetNumber)];
-        t.FindChild("Torso").FindChild("Neck").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Neck" + feetNumber)];
-        t.FindChild("LegBack").FindChild("KneeBack").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Knee" + feetNumber + "Back")];
-        t.FindChild("LegFront").FindChild("KneeFront").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Knee" + feetNumber + "Front")];
+        int hairNumber = Random.Range(0, 2) + 1;
+        t.FindChild("ArmBack").FindChild("ArmBack").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Arm" + skinNumber + "Back")];
+        t.FindChild("ArmFront").FindChild("ArmFront").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Arm" + skinNumber + "Front")];
+        t.FindChild("Head").FindChild("Head").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Head" + skinNumber)];
+        t.FindChild("Torso").FindChild("Neck").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Neck" + skinNumber)];
+        t.FindChild("LegBack").FindChild("KneeBack").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Knee" + skinNumber + "Back")];
+        t.FindChild("LegFront").FindChild("KneeFront").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Knee" + skinNumber + "Front")];
 
         // Skin set 2 always takes hair 2; only skin set 1 can have either hair.
-        if (feetNumber == 2) {
-            skinNumber = 2;
+        if (skinNumber == 2) {
+            hairNumber = 2;
         }
         // Sprite names are matched exactly; a name that is missing from Resources/Player gives
         // index -1 and the lookup throws.
-        t.FindChild("Head").FindChild("Hair").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Hair" + skinNumber)];
+        t.FindChild("Head").FindChild("Hair").GetComponent<SpriteRenderer>().sprite = playerSprites[System.Array.IndexOf(spriteNames, "Hair" + hairNumber)];
     }
 
     private void SetSocksColor(Transform t, Color col) {

@@ -4,7 +4,7 @@ namespace GooglePlayGames
 
     /// <summary>
     /// Encapsulates pluggable configuration for Play Games. This is how platform-specific
-    /// features are integrated in the library without requiring that behave be bundled
+    /// features are integrated in the library without requiring that behavior be bundled
     /// within it. 
     /// </summary>
     internal class PlayGamesClientFactory
